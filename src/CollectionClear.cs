@@ -1,0 +1,7 @@
+namespace WindowStyles
+{
+	/// <summary>
+	/// Raised before and after a collection is cleared.
+	/// </summary>
+	public delegate void CollectionClear();
+}
