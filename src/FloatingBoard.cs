@@ -99,8 +99,16 @@ namespace WindowStyles
 
 
         #region Restore
+        /// <summary>
+        /// Each tab area goes back where it was docked, as a double click on its title does.
+        /// </summary>
         protected void Restore()
         {
+            WindowTabArea[] tabAreas = new WindowTabArea[m_windowBoard.TabAreas.Count];
+            ((System.Collections.ICollection)m_windowBoard.TabAreas).CopyTo(tabAreas, 0);
+
+            foreach (WindowTabArea wta in tabAreas)
+                wta.AreaPartTitleDoubleClick(wta.SelectedArea);
         }
         #endregion
 
@@ -161,11 +169,11 @@ namespace WindowStyles
                         // or above the primary screen stay negative.
                         p.x = (short)((uint)m.LParam & 0xFFFF);
                         p.y = (short)(((uint)m.LParam & 0xFFFF0000) >> 16);
-                        Point p1 = this.PointToScreen(new Point(0, 0));
-                        p1.Y -= SystemInformation.CaptionHeight;
-                        p1.X -= SystemInformation.BorderSize.Width;
+                        // The press comes in screen coordinates and the moves in client ones,
+                        // so the press is passed on in client coordinates too.
+                        Point p1 = this.PointToClient(new Point(p.x, p.y));
 
-                        m_redocker.OnMouseDown(new MouseEventArgs(MouseButtons.Left, 0, p.x, p.y, 0));
+                        m_redocker.OnMouseDown(new MouseEventArgs(MouseButtons.Left, 0, p1.X, p1.Y, 0));
                         return;
                     }
                 }

@@ -267,6 +267,9 @@ namespace WindowStyles
 			switch(vrs)
 			{
 				case ViewRectStyle.Bottom:
+				case ViewRectStyle.MidXBottom:
+				case ViewRectStyle.Top3D:
+				case ViewRectStyle.TopBack3D:
 				{
 					rects[0] = new Rectangle(dzRect.X,
 						dzRect.Y,
@@ -308,6 +311,9 @@ namespace WindowStyles
 				}
 				break;
 				case ViewRectStyle.Top:
+				case ViewRectStyle.MidXTop:
+				case ViewRectStyle.Bottom3D:
+				case ViewRectStyle.BottomBack3D:
 				{
 					// Top and Left anchor the band at the far edge of dzRect, and Bottom and Right
 					// at the near edge.
@@ -334,6 +340,9 @@ namespace WindowStyles
 				}
 				break;
 				case ViewRectStyle.Left:
+				case ViewRectStyle.MidYLeft:
+				case ViewRectStyle.Right3D:
+				case ViewRectStyle.RightBack3D:
 				{
 					rects[0] = new Rectangle(dzRect.Right - indent,
 						dzRect.Y,
@@ -358,6 +367,9 @@ namespace WindowStyles
 				}
 				break;
 				case ViewRectStyle.Right:
+				case ViewRectStyle.MidYRight:
+				case ViewRectStyle.Left3D:
+				case ViewRectStyle.LeftBack3D:
 				{
 					rects[0] = new Rectangle(dzRect.X,
 						dzRect.Y,

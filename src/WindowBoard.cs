@@ -154,6 +154,32 @@ namespace WindowStyles
 			}
 		}
 
+		public override Size MinSize
+		{
+			get { return m_minSize; }
+		}
+
+		/// <summary>
+		/// The board nearest the form's edge on its side: docking runs from the last child to the
+		/// first, so no board on the same side has a higher index.
+		/// </summary>
+		public bool IsBackMost
+		{
+			get
+			{
+				if (Parent == null)
+					return false;
+
+				for (int i = ControlIndex + 1; i < Parent.Controls.Count; i++)
+				{
+					if ((Parent.Controls[i] is WindowBoard) && (Parent.Controls[i].Dock == Dock))
+						return false;
+				}
+
+				return true;
+			}
+		}
+
 		#region IComparable
 		/// <summary>
 		/// Boards order by descending ControlIndex. Anything that is not a board compares as 0.
