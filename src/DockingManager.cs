@@ -358,9 +358,9 @@ namespace WindowStyles
                             insert = ((SplitterEx)SplitterEx.SplitterFromControl(m_parent.Controls, Boards[index - 1])).ControlIndex;
                         else
                         {
-                            // With no back control the board goes at the last child index.
+                            // With no back control the board goes at the end of the child list.
                             insert = BackControlIndex;
-                            insert = insert != -1 ? insert : m_parent.Controls.Count - 1;
+                            insert = insert != -1 ? insert : m_parent.Controls.Count;
                         }
                     }
                     else
@@ -445,7 +445,7 @@ namespace WindowStyles
                 case ManagedDockStyle.Right:
                 case ManagedDockStyle.Bottom:
                     // Normal edge styles go right after the front control. The -Most styles go at
-                    // the back control, or at the last child index if there is none.
+                    // the back control, or at the end of the child list if there is none.
                     index = FrontControlIndex + 1;
                     break;
                 case ManagedDockStyle.TopMost:
@@ -453,7 +453,7 @@ namespace WindowStyles
                 case ManagedDockStyle.RightMost:
                 case ManagedDockStyle.BottomMost:
                     index = BackControlIndex;
-                    index = index != -1 ? index : m_parent.Controls.Count - 1;
+                    index = index != -1 ? index : m_parent.Controls.Count;
                     break;
             }
 

@@ -165,6 +165,9 @@ namespace WindowStyles
                         Image = _bitmapPanelTop;
                         break;
                 }
+
+                // Sized here too, as not every runtime's AutoSize shrinks the control
+                Size = Image.Size;
             }
         }
 

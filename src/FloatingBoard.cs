@@ -108,7 +108,12 @@ namespace WindowStyles
             ((System.Collections.ICollection)m_windowBoard.TabAreas).CopyTo(tabAreas, 0);
 
             foreach (WindowTabArea wta in tabAreas)
-                wta.AreaPartTitleDoubleClick(wta.SelectedArea);
+            {
+                if (wta.Areas.Count > 1)
+                    wta.AreaPartTitleDoubleClick(wta.SelectedArea);
+                else
+                    wta.Areas[0].TabAreaTabControlDoubleClick();
+            }
         }
         #endregion
 
