@@ -39,11 +39,17 @@ namespace WindowStyles
 			if ((e.Message.Msg == WM_KEYDOWN) && (KeyDown != null))
 			{
 				KeyEventArgs ke = new KeyEventArgs((Keys)(int)e.Message.WParam | Control.ModifierKeys);
-				KeyDown(this, ke);
 
-				// A handled key goes no further
-				if (ke.Handled)
-					e.FilterMessage = true;
+				// A handled key goes no further, not even to the other handlers
+				foreach (KeyEventHandler handler in KeyDown.GetInvocationList())
+				{
+					handler(this, ke);
+					if (ke.Handled)
+					{
+						e.FilterMessage = true;
+						break;
+					}
+				}
 			}
 		}
 

@@ -495,6 +495,9 @@ namespace WindowStyles
       // Select this as the chosen tab in the parent
       if (ParentTabArea != null)
         ParentTabArea.SelectedArea = this;
+
+      // Give the focus to the area's first control
+      Focus();
     }
 
     public void HideArea()
