@@ -818,6 +818,7 @@ namespace WindowStyles
 
             //first write the XML to the stream
             xmlOut.WriteEndDocument();
+            xmlOut.Flush();
 
             // Call that may want to leave the stream open after method
             if (closeStream)

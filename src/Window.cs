@@ -67,11 +67,11 @@ namespace WindowStyles
 		}
 
 		/// <summary>
-		/// Smallest size the layout squeezes the window to.
+		/// Smallest size the layout squeezes the window to, room for a caption.
 		/// </summary>
 		public virtual Size MinSize
 		{
-			get { return MinimumSize; }
+			get { return new Size(25, 25); }
 		}
 	}
 }
