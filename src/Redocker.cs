@@ -67,7 +67,8 @@ namespace WindowStyles
 
         public virtual void OnMouseDown(MouseEventArgs e)
         {
-            if ((e.Button == MouseButtons.Left) && (m_manager != null) && (m_relatedWindow != null))
+            // The second press of a double click starts no drag
+            if ((e.Button == MouseButtons.Left) && (e.Clicks < 2) && (m_manager != null) && (m_relatedWindow != null))
             {
                 m_mouseDown = true;
                 m_dragging = false;

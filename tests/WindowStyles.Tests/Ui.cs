@@ -23,11 +23,14 @@ namespace WindowStyles.Tests
         {
             s_thread = new Thread(() =>
             {
+                // An exception inside an event handler fails the test that caused it
+                Application.ThreadException += (sender, e) => { if (s_error == null) s_error = e.Exception; };
                 while (true)
                 {
                     s_start.WaitOne();
-                    try { s_work(); s_error = null; }
-                    catch (Exception e) { s_error = e; }
+                    s_error = null;
+                    try { s_work(); }
+                    catch (Exception e) { if (s_error == null) s_error = e; }
                     s_done.Set();
                 }
             });
