@@ -42,9 +42,10 @@ namespace Demo
             manager.AddArea("list", "Items", list).ShowArea();
             manager.AddArea("text", "Notes", text).ShowArea();
 
+            // The layout is loaded once the form is up, so that floating windows open over it
             string layout = (args.Length > 0) ? args[0] : null;
             if ((layout != null) && File.Exists(layout))
-                manager.LoadLayoutFromFile(layout);
+                form.Shown += delegate { manager.LoadLayoutFromFile(layout); };
             if (layout != null)
                 form.FormClosing += delegate { manager.SaveLayoutToFile(layout, Encoding.UTF8); };
 
