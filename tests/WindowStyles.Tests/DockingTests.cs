@@ -71,8 +71,8 @@ namespace WindowStyles.Tests
                 WindowArea b = ui.Show("b");
                 WindowArea c = ui.Show("c");
                 WindowTabArea wta = a.ParentTabArea;
-                b.HideArea(); wta.Areas.Add(b);
-                c.HideArea(); wta.Areas.Add(c);
+                Ui.Join(a, b);
+                Ui.Join(a, c);
 
                 b.HideArea();
                 Assert.Equal(new[] { a, c }, wta.Areas.Cast<WindowArea>().ToArray());
@@ -113,7 +113,7 @@ namespace WindowStyles.Tests
             {
                 WindowArea a = ui.Show("a");
                 WindowArea b = ui.Show("b");
-                b.HideArea(); a.ParentTabArea.Areas.Add(b);
+                Ui.Join(a, b);
 
                 b.AreaName = "Renamed";
                 b.AreaCaption = "Caption";

@@ -19,11 +19,8 @@ namespace WindowStyles.Tests
             WindowArea a = ui.Show("a"), b = ui.Show("b"), c = ui.Show("c");
             WindowArea d = ui.Show("d"), e = ui.Show("e");
             ui.Manager.AddArea("f", "f", new TextBox());
-            c.HideArea(); a.ParentTabArea.Areas.Add(c);
-            b.HideArea();
-            WindowTabArea second = new WindowTabArea();
-            a.ParentBoard.TabAreas.Add(second);
-            second.Areas.Add(b);
+            Ui.Join(a, c);
+            ui.Stack(a, b);
             d.HideArea();
             ((IDropZoneTarget)ui.Manager).DropObject(DockingTests.MostZone(ui, ManagedDockStyle.Right), d);
             d.ParentBoard.BoardWidth = 120;
@@ -144,12 +141,8 @@ namespace WindowStyles.Tests
             {
                 WindowArea a = ui.Show("a");
                 WindowArea b = ui.Show("b");
-                b.HideArea();
                 WindowBoard board = a.ParentBoard;
-                WindowTabArea second = new WindowTabArea();
-                board.TabAreas.Add(second);
-                second.Areas.Add(b);
-                ui.Pump();
+                WindowTabArea second = ui.Stack(a, b);
                 WindowTabArea first = a.ParentTabArea;
                 Splitter split = (Splitter)board.Controls.Cast<Control>().Single(ctl => ctl is Splitter);
 
@@ -179,12 +172,8 @@ namespace WindowStyles.Tests
             {
                 WindowArea a = ui.Show("a");
                 WindowArea b = ui.Show("b");
-                b.HideArea();
                 WindowBoard board = a.ParentBoard;
-                WindowTabArea second = new WindowTabArea();
-                board.TabAreas.Add(second);
-                second.Areas.Add(b);
-                ui.Pump();
+                WindowTabArea second = ui.Stack(a, b);
                 a.ParentTabArea.Height = board.Height - 3;
                 ui.Pump();
 

@@ -42,7 +42,7 @@ namespace WindowStyles.Tests
             {
                 WindowArea a = ui.Show("a");
                 WindowArea b = ui.Show("b");
-                b.HideArea(); a.ParentTabArea.Areas.Add(b);
+                Ui.Join(a, b);
                 TabControlContainer tabs = DockingTests.AllControls(a.ParentTabArea).OfType<TabControlContainer>().Single();
 
                 // The front area's compass: its right arm docks a new board on the right
@@ -80,11 +80,7 @@ namespace WindowStyles.Tests
                 WindowArea a = ui.Show("a");
                 WindowArea b = ui.Show("b");
                 WindowArea c = ui.Show("c");
-                b.HideArea();
-                WindowTabArea second = new WindowTabArea();
-                a.ParentBoard.TabAreas.Add(second);
-                second.Areas.Add(b);
-                ui.Pump();
+                WindowTabArea second = ui.Stack(a, b);
 
                 // The top arm over the first tab area is the splitter below it
                 ui.Drag(Ui.TopOf(c), Offset(Center(a.ParentTabArea), 0, -30));
@@ -144,7 +140,7 @@ namespace WindowStyles.Tests
                 WindowArea a = ui.Show("a");
                 WindowArea b = ui.Show("b");
                 WindowArea c = ui.Show("c");
-                b.HideArea(); a.ParentTabArea.Areas.Add(b);
+                Ui.Join(a, b);
                 WindowTabArea wta = a.ParentTabArea;
                 TabControlContainer tabs = DockingTests.AllControls(wta).OfType<TabControlContainer>().Single();
 

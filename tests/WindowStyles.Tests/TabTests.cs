@@ -17,8 +17,8 @@ namespace WindowStyles.Tests
             WindowArea a = ui.Show("a");
             WindowArea b = ui.Show("b");
             WindowArea c = ui.Show("c");
-            b.HideArea(); a.ParentTabArea.Areas.Add(b);
-            c.HideArea(); a.ParentTabArea.Areas.Add(c);
+            Ui.Join(a, b);
+            Ui.Join(a, c);
             ui.Pump();
             tabs = DockingTests.AllControls(a.ParentTabArea).OfType<TabControlContainer>().Single();
             return new[] { a, b, c };
@@ -50,7 +50,7 @@ namespace WindowStyles.Tests
                 Assert.True(tabs.Hidden);
 
                 WindowArea b = ui.Show("b");
-                b.HideArea(); a.ParentTabArea.Areas.Add(b);
+                Ui.Join(a, b);
                 Assert.False(tabs.Hidden);
 
                 b.HideArea();
@@ -106,12 +106,7 @@ namespace WindowStyles.Tests
                 WindowArea b = ui.Show("b");
                 WindowArea c = ui.Show("c");
                 // b joins a's board as a second tab area
-                WindowBoard board = a.ParentBoard;
-                b.HideArea();
-                WindowTabArea second = new WindowTabArea();
-                board.TabAreas.Add(second);
-                second.Areas.Add(b);
-                ui.Pump();
+                ui.Stack(a, b);
 
                 ui.Key(((WindowAreaControl)a).AreaControl.Control, "ctrl+shift+Next");
                 Assert.True(b.ContainsFocus);

@@ -88,6 +88,29 @@ namespace WindowStyles.Tests
             return wa;
         }
 
+        /// <summary>
+        /// Moves wa into a new tab area after the last one of onto's board.
+        /// </summary>
+        public WindowTabArea Stack(WindowArea onto, WindowArea wa)
+        {
+            wa.HideArea();
+            WindowTabArea wta = new WindowTabArea();
+            onto.ParentBoard.TabAreas.Add(wta);
+            wta.Areas.Add(wa);
+            Pump();
+            return wta;
+        }
+
+        /// <summary>
+        /// Moves wa into onto's tab area, as its last tab.
+        /// </summary>
+        public static void Join(WindowArea onto, WindowArea wa)
+        {
+            WindowTabArea wta = onto.ParentTabArea;
+            wa.HideArea();
+            wta.Areas.Add(wa);
+        }
+
         public void Pump(int ms = 150)
         {
             Stopwatch sw = Stopwatch.StartNew();

@@ -14,11 +14,7 @@ namespace WindowStyles.Tests
         static WindowArea[] TwoBoards(Ui ui)
         {
             WindowArea a = ui.Show("a"), b = ui.Show("b"), c = ui.Show("c");
-            b.HideArea();
-            WindowTabArea second = new WindowTabArea();
-            a.ParentBoard.TabAreas.Add(second);
-            second.Areas.Add(b);
-            ui.Pump();
+            ui.Stack(a, b);
             return new[] { a, b, c };
         }
 
