@@ -9,11 +9,6 @@ namespace WindowStyles.Tests
 {
     public class RedockTests
     {
-        static Point Center(Control c)
-        {
-            return c.PointToScreen(new Point(c.ClientSize.Width / 2, c.ClientSize.Height / 2));
-        }
-
         static Point Offset(Point p, int dx, int dy)
         {
             return new Point(p.X + dx, p.Y + dy);
@@ -27,7 +22,7 @@ namespace WindowStyles.Tests
                 WindowArea a = ui.Show("a");
                 WindowArea b = ui.Show("b");
 
-                ui.Drag(Ui.TopOf(b), Center(a.ParentTabArea));
+                ui.Drag(Ui.TopOf(b), Ui.Center(a.ParentTabArea));
 
                 Assert.Same(a.ParentTabArea, b.ParentTabArea);
                 Assert.Single(ui.Manager.Boards);
@@ -46,7 +41,7 @@ namespace WindowStyles.Tests
                 TabControlContainer tabs = DockingTests.AllControls(a.ParentTabArea).OfType<TabControlContainer>().Single();
 
                 // The front area's compass: its right arm docks a new board on the right
-                ui.Drag(Ui.TopOf(tabs, 50), Offset(Center(ui.Front), 30, 0));
+                ui.Drag(Ui.TopOf(tabs, 50), Offset(Ui.Center(ui.Front), 30, 0));
 
                 Assert.Equal(2, ui.Manager.Boards.Count);
                 Assert.Equal(DockStyle.Right, b.ParentBoard.Dock);
@@ -83,7 +78,7 @@ namespace WindowStyles.Tests
                 WindowTabArea second = ui.Stack(a, b);
 
                 // The top arm over the first tab area is the splitter below it
-                ui.Drag(Ui.TopOf(c), Offset(Center(a.ParentTabArea), 0, -30));
+                ui.Drag(Ui.TopOf(c), Offset(Ui.Center(a.ParentTabArea), 0, -30));
 
                 Assert.Same(a.ParentBoard, c.ParentBoard);
                 Assert.Equal(new[] { a.ParentTabArea, c.ParentTabArea, second }, a.ParentBoard.TabAreas.Cast<WindowTabArea>().ToArray());
@@ -125,7 +120,7 @@ namespace WindowStyles.Tests
                 ui.DoubleClick(Ui.TopOf(b));
                 FloatingBoard fb = Assert.IsType<FloatingBoard>(b.ParentForm);
 
-                ui.Drag(new Point(fb.Left + 40, fb.Top + 8), Center(a.ParentTabArea));
+                ui.Drag(new Point(fb.Left + 40, fb.Top + 8), Ui.Center(a.ParentTabArea));
 
                 Assert.Same(a.ParentTabArea, b.ParentTabArea);
                 Assert.True(fb.IsDisposed);

@@ -153,6 +153,11 @@ namespace WindowStyles.Tests
             return c.PointToScreen(new Point(x, y));
         }
 
+        public static Point Center(Control c)
+        {
+            return c.PointToScreen(new Point(c.ClientSize.Width / 2, c.ClientSize.Height / 2));
+        }
+
         /// <summary>
         /// Keys go to the window under the pointer, so it is moved onto c first.
         /// </summary>

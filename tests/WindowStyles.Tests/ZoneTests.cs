@@ -18,11 +18,6 @@ namespace WindowStyles.Tests
             return new[] { a, b, c };
         }
 
-        static Point Center(Control c)
-        {
-            return c.PointToScreen(new Point(c.ClientSize.Width / 2, c.ClientSize.Height / 2));
-        }
-
         [Fact]
         public void CreateDropZonesMakesTheZonesOfEveryPlace()
         {
@@ -60,13 +55,13 @@ namespace WindowStyles.Tests
                 WidgetDropZone other = zones.Cast<DropZone>().OfType<WidgetDropZone>().Single(dz => dz.Owner == w[0].ParentTabArea);
                 TabAreaDropZone caption = zones.Cast<DropZone>().OfType<TabAreaDropZone>().Single(dz => dz.Owner == w[0].ParentTabArea);
 
-                Point mid = Center(w[0].ParentTabArea);
+                Point mid = Ui.Center(w[0].ParentTabArea);
                 Assert.Same(other.Left, zones.HitTest(new Point(mid.X - 30, mid.Y)));
                 Assert.Same(other.Center, zones.HitTest(mid));
                 Rectangle r = caption.ScreenRect;
                 Assert.Same(caption, zones.HitTest(new Point(r.X + r.Width / 2, r.Y + r.Height / 2)));
                 // The own tab area's centre lies in no zone
-                Assert.Null(zones.HitTest(Center(w[2].ParentTabArea)));
+                Assert.Null(zones.HitTest(Ui.Center(w[2].ParentTabArea)));
                 Assert.Null(zones.HitTest(new Point(ui.Form.Right + 300, ui.Form.Bottom + 100)));
                 ui.Manager.DropZones.Clear();
             });
