@@ -61,18 +61,14 @@ namespace WindowStyles
 		/// </summary>
 		public WindowTabArea FindTabArea(DockingManager dm)
 		{
-			foreach (string id in m_prev)
+			foreach (string[] ids in new string[][] { m_prev, m_next })
 			{
-				WindowArea wa = dm.AllAreas[id];
-				if ((wa != null) && (wa.ParentTabArea != null))
-					return wa.ParentTabArea;
-			}
-
-			foreach (string id in m_next)
-			{
-				WindowArea wa = dm.AllAreas[id];
-				if ((wa != null) && (wa.ParentTabArea != null))
-					return wa.ParentTabArea;
+				foreach (string id in ids)
+				{
+					WindowArea wa = dm.AllAreas[id];
+					if ((wa != null) && (wa.ParentTabArea != null))
+						return wa.ParentTabArea;
+				}
 			}
 
 			return null;
