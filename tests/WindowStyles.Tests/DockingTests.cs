@@ -120,7 +120,7 @@ namespace WindowStyles.Tests
 
                 WindowPartTitle title = AllControls(b).OfType<WindowPartTitle>().Single();
                 Assert.Equal("Caption", title.Text);
-                ComCtrlsNet.TabControlContainer tabs = AllControls(a.ParentTabArea).OfType<ComCtrlsNet.TabControlContainer>().Single();
+                ComCtrlsNet.TabControlContainer tabs = Ui.Tabs(a.ParentTabArea);
                 Assert.Equal("Renamed", tabs.TabItems[1].Text);
             });
         }

@@ -38,7 +38,7 @@ namespace WindowStyles.Tests
                 WindowArea a = ui.Show("a");
                 WindowArea b = ui.Show("b");
                 Ui.Join(a, b);
-                TabControlContainer tabs = DockingTests.AllControls(a.ParentTabArea).OfType<TabControlContainer>().Single();
+                TabControlContainer tabs = Ui.Tabs(a.ParentTabArea);
 
                 // The front area's compass: its right arm docks a new board on the right
                 ui.Drag(Ui.TopOf(tabs, 50), Offset(Ui.Center(ui.Front), 30, 0));
@@ -137,7 +137,7 @@ namespace WindowStyles.Tests
                 WindowArea c = ui.Show("c");
                 Ui.Join(a, b);
                 WindowTabArea wta = a.ParentTabArea;
-                TabControlContainer tabs = DockingTests.AllControls(wta).OfType<TabControlContainer>().Single();
+                TabControlContainer tabs = Ui.Tabs(wta);
 
                 // A tab: only that area floats, and comes back into its tab area
                 ui.DoubleClick(Ui.TopOf(tabs, 50));

@@ -20,7 +20,7 @@ namespace WindowStyles.Tests
             Ui.Join(a, b);
             Ui.Join(a, c);
             ui.Pump();
-            tabs = DockingTests.AllControls(a.ParentTabArea).OfType<TabControlContainer>().Single();
+            tabs = Ui.Tabs(a.ParentTabArea);
             return new[] { a, b, c };
         }
 
@@ -46,7 +46,7 @@ namespace WindowStyles.Tests
             Ui.Run(ui =>
             {
                 WindowArea a = ui.Show("a");
-                TabControlContainer tabs = DockingTests.AllControls(a.ParentTabArea).OfType<TabControlContainer>().Single();
+                TabControlContainer tabs = Ui.Tabs(a.ParentTabArea);
                 Assert.True(tabs.Hidden);
 
                 WindowArea b = ui.Show("b");

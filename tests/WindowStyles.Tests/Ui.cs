@@ -153,6 +153,14 @@ namespace WindowStyles.Tests
             return c.PointToScreen(new Point(x, y));
         }
 
+        /// <summary>
+        /// The tab control a tab area shows its areas in.
+        /// </summary>
+        public static ComCtrlsNet.TabControlContainer Tabs(WindowTabArea wta)
+        {
+            return System.Linq.Enumerable.Single(System.Linq.Enumerable.OfType<ComCtrlsNet.TabControlContainer>(wta.Controls));
+        }
+
         public static Point Center(Control c)
         {
             return c.PointToScreen(new Point(c.ClientSize.Width / 2, c.ClientSize.Height / 2));
