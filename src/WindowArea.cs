@@ -445,8 +445,9 @@ namespace WindowStyles
       if (xmlIn.Name != "StandaloneItem")
         throw new ArgumentException("Root element must be 'StandaloneItem'");
 
-      // Ask our restore to be loaded
+      // Ask our restore to be loaded, as the default that the show below performs
       m_standalonerestore = Restore.CreateFromXml(xmlIn, false, 1);
+      m_defaultrestore = m_standalonerestore;
 
       // Recreate the standalone
       ShowArea();

@@ -803,9 +803,10 @@ namespace WindowStyles
                     break;
             }
 
-            // A widget is added only if at least one zone was created.
+            // A widget is added only if at least one zone was created. top and bottom are named
+            // after their ViewRectStyle, which draws on the opposite edge, so the top arm takes bottom.
             if ((left != null) || (right != null) || (top != null) || (bottom != null) || (center != null))
-                m_manager.DropZones.Add(new WidgetDropZone(this, this, ParentForm, DockStyle.None, this.ClientRectangle, left, right, top, bottom, center));
+                m_manager.DropZones.Add(new WidgetDropZone(this, this, ParentForm, DockStyle.None, this.ClientRectangle, left, right, bottom, top, center));
         }
 
 		void IDropZoneTarget.DropObject(DropZone dz, Window wnd)

@@ -1,5 +1,6 @@
-// The dock indicator images are flat-colour placeholders, embedded as .bmp files
-// (LogicalName WindowStyles.Resources.<Name>.bmp, see WindowStyles.csproj).
+// The dock indicator images are flat-colour placeholders, embedded as .png files
+// (LogicalName WindowStyles.Resources.<Name>.png, see WindowStyles.csproj) with an alpha
+// channel: Mono's double-buffered PictureBox draws no 24-bit image of its own size.
 using System.Drawing;
 
 namespace WindowStyles.Resources
@@ -12,7 +13,7 @@ namespace WindowStyles.Resources
 	{
 		private static Bitmap Load(string name)
 		{
-			return ResourceHelper.LoadBitmap(typeof(Resources), "WindowStyles.Resources." + name + ".bmp");
+			return ResourceHelper.LoadBitmap(typeof(Resources), "WindowStyles.Resources." + name + ".png");
 		}
 
 		internal static Bitmap DockIndicator_PaneDiamond				{ get { return Load("DockIndicator_PaneDiamond"); } }

@@ -15,9 +15,9 @@ namespace WindowStyles.Tests
             Icon icon = ResourceHelper.LoadIcon(typeof(HelperTests), "WindowStyles.Tests.Test.ico");
             Assert.Equal(new Size(16, 16), icon.Size);
 
-            Bitmap index = ResourceHelper.LoadBitmap(typeof(DockingManager), "WindowStyles.Resources.DockIndicator_PaneDiamond_HotSpotIndex.bmp");
+            Bitmap index = ResourceHelper.LoadBitmap(typeof(DockingManager), "WindowStyles.Resources.DockIndicator_PaneDiamond_HotSpotIndex.png");
             Assert.Equal(new Size(3, 3), index.Size);
-            Bitmap panel = ResourceHelper.LoadBitmap(typeof(DockingManager), "WindowStyles.Resources.DockIndicator_PanelLeft.bmp", new Point(0, 0));
+            Bitmap panel = ResourceHelper.LoadBitmap(typeof(DockingManager), "WindowStyles.Resources.DockIndicator_PanelLeft.png", new Point(0, 0));
             Assert.Equal(new Size(32, 32), panel.Size);
 
             ImageList strip = ResourceHelper.LoadBitmapStrip(typeof(DockingManager), "WindowStyles.Resources.ImagesCaptionIDE.bmp", new Size(12, 11));

@@ -120,12 +120,17 @@ namespace WindowStyles.Tests
             {
                 WindowArea a = ui.Show("a");
                 WindowArea b = ui.Show("b");
+                MemoryStream whole = new MemoryStream();
+                ui.Manager.SaveLayoutToStream(whole, Encoding.UTF8, false);
                 b.HideArea();
                 ((IDropZoneTarget)ui.Manager).DropObject(DockingTests.MostZone(ui, ManagedDockStyle.Top), b);
                 MemoryStream ms = new MemoryStream();
                 b.SaveStandaloneLayoutToStream(ms, Encoding.UTF8);
 
-                b.HideArea();
+                // The whole layout takes b back to a Left board, its own layout to the Top one
+                whole.Position = 0;
+                ui.Manager.LoadLayoutFromStream(whole);
+                Assert.Equal(DockStyle.Left, b.ParentBoard.Dock);
                 b.LoadStandaloneLayoutFromStream(new MemoryStream(ms.ToArray()));
 
                 Assert.True(b.IsVisible);

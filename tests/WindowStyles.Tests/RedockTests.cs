@@ -77,10 +77,14 @@ namespace WindowStyles.Tests
                 WindowArea c = ui.Show("c");
                 WindowTabArea second = ui.Stack(a, b);
 
-                // The top arm over the first tab area is the splitter below it
+                // The top arm over a tab area docks above it, the bottom arm below it
                 ui.Drag(Ui.TopOf(c), Offset(Ui.Center(a.ParentTabArea), 0, -30));
 
                 Assert.Same(a.ParentBoard, c.ParentBoard);
+                Assert.Equal(new[] { c.ParentTabArea, a.ParentTabArea, second }, a.ParentBoard.TabAreas.Cast<WindowTabArea>().ToArray());
+
+                ui.Drag(Ui.TopOf(c), Offset(Ui.Center(a.ParentTabArea), 0, 30));
+
                 Assert.Equal(new[] { a.ParentTabArea, c.ParentTabArea, second }, a.ParentBoard.TabAreas.Cast<WindowTabArea>().ToArray());
             });
         }

@@ -38,7 +38,7 @@ namespace WindowStyles.Tests
                 Assert.DoesNotContain(zones.OfType<WidgetDropZone>(), dz => dz.Owner == w[2].ParentTabArea);
                 WidgetDropZone other = zones.OfType<WidgetDropZone>().Single(dz => dz.Owner == w[0].ParentTabArea);
                 Assert.IsType<TabAreaDropZone>(other.Center);
-                Assert.IsType<SplitterDropZone>(other.Top);
+                Assert.IsType<SplitterDropZone>(other.Bottom);
                 Assert.Equal(TargetZoneInfo.BackSide, other.Left.TargetZone);
                 Assert.Equal(ui.Form.ClientRectangle.Size, zones.OfType<WidgetDropZone>().Last().Rect.Size);
             });
