@@ -41,21 +41,25 @@ namespace WindowStyles
         {
             if (disposing)
             {
+                // Areas are cleared before boards because clearing the areas also removes and
+                // disposes every board. The handlers that do that are unhooked after.
+                m_allAreas.Clear();
+                m_boards.Clear();
+                m_dropzones.Clear();
+
                 m_boards.Inserted -= new CollectionChange(this.DockingManager_InsertedBoard);
                 m_boards.Removed -= new CollectionChange(this.DockingManager_RemovedBoard);
                 m_boards.Clearing -= new CollectionClear(this.DockingManager_ClearingBoards);
 
                 m_allAreas.Removed -= new CollectionChange(this.DockingManager_RemovedArea);
                 m_allAreas.Clearing -= new CollectionClear(this.DockingManager_ClearingAreas);
-                // Areas are cleared before boards because clearing the areas also removes and
-                // disposes every board.
-                m_allAreas.Clear();
-                m_boards.Clear();
-                m_dropzones.Clear();
 
-                // The keyboard hook is a shared singleton, so disposing any manager disposes it
-                // for all of them.
-                KeyboardHook.Instance.Dispose();
+                m_toolTip.Dispose();
+
+                // The keyboard hook is a shared singleton, so it is disposed only once no other
+                // manager's windows still use it.
+                if (!KeyboardHook.Instance.InUse)
+                    KeyboardHook.Instance.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -404,7 +408,9 @@ namespace WindowStyles
                     f.ResumeLayout(true);
                 }
 
-                wb.Dispose();
+                // A board the form has already disposed is not disposed twice
+                if (!wb.IsDisposed)
+                    wb.Dispose();
             }
         }
 
@@ -844,12 +850,12 @@ namespace WindowStyles
 
             // Save the current container data to XML Stream
             System.IO.MemoryStream memoryOut = new System.IO.MemoryStream();
-            // ASCII keeps the bytes easy to reload. GetBuffer can return a buffer longer than the
-            // data, padded with zero bytes.
+            // ASCII keeps the bytes easy to reload. ToArray gives the data alone, without the
+            // zero bytes that pad the stream's buffer.
             SaveLayoutToStream(memoryOut, Encoding.ASCII);
 
             // Need a seperate stream to read back from
-            System.IO.MemoryStream memoryIn = new System.IO.MemoryStream(memoryOut.GetBuffer());
+            System.IO.MemoryStream memoryIn = new System.IO.MemoryStream(memoryOut.ToArray());
 
             // Give the XML data back
             xmlDoc.Load(memoryIn);
@@ -866,11 +872,16 @@ namespace WindowStyles
             // Open a file to read input from
             System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Open);
 
-            // Load from the opened stream
-            LoadLayoutFromStream(fs);
-
-            // Must remember to close the file
-            fs.Close();
+            try
+            {
+                // Load from the opened stream
+                LoadLayoutFromStream(fs);
+            }
+            finally
+            {
+                // Must remember to close the file, even when the layout is refused
+                fs.Close();
+            }
         }
 
         public void LoadLayoutFromStream(System.IO.Stream stream)
@@ -964,22 +975,24 @@ namespace WindowStyles
 
         public void LoadLayoutFromXmlNode(System.Xml.XmlNode node)
         {
-            // An empty node leaves the current layout as it is.
-            if (node.InnerXml != "")
+            // The node SaveLayoutToXmlNode gives is loaded itself, and any other node holds it
+            // inside. An empty node leaves the current layout as it is.
+            string xml = (node.Name == "DockingLayout") ? node.OuterXml : node.InnerXml;
+            if (xml != "")
             {
                 System.Xml.XmlDocument xmlDoc = new System.Xml.XmlDocument();
                 xmlDoc.XmlResolver = null;
-                xmlDoc.LoadXml(node.InnerXml);
+                xmlDoc.LoadXml(xml);
 
                 // Save to memory
                 System.IO.MemoryStream memoryOut = new System.IO.MemoryStream();
-                // Closing a MemoryStream still leaves GetBuffer usable, and that buffer is read
-                // back here.
+                // Closing a MemoryStream still leaves ToArray usable, and the data it gives is
+                // read back here.
                 xmlDoc.Save(memoryOut);
                 memoryOut.Close();
 
                 // Reopened for reading
-                System.IO.MemoryStream memoryIn = new System.IO.MemoryStream(memoryOut.GetBuffer());
+                System.IO.MemoryStream memoryIn = new System.IO.MemoryStream(memoryOut.ToArray());
 
                 // Load from memory
                 LoadLayoutFromStream(memoryIn);

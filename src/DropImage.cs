@@ -312,16 +312,23 @@ namespace WindowStyles
                                 yMax = Math.Max(yMax, y);
                             }
 
-                        // Draws the bitmap onto itself through the grey matrix, over the same
-                        // rectangle, so only that box changes.
-                        g.DrawImage(bitmap,
+                        // Draws the current picture onto the copy through the grey matrix, over
+                        // the same rectangle, so only that box changes.
+                        g.DrawImage(Image,
                             new Rectangle(xMin, yMin, xMax - xMin + 1, yMax - yMin + 1), xMin, yMin, xMax - xMin + 1, yMax - yMin + 1,
                             GraphicsUnit.Pixel, _disabledImAttr);
                     }
                 }
             }
             Image = bitmap;
+
+            // The copy made by the call before is no longer shown
+            if (m_grayedOut != null)
+                m_grayedOut.Dispose();
+            m_grayedOut = bitmap;
         }
+
+        private Bitmap m_grayedOut;
 
         private static ImageAttributes _disabledImAttr;
 

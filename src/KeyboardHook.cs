@@ -32,6 +32,14 @@ namespace WindowStyles
 			}
 		}
 
+		/// <summary>
+		/// True while any window still handles the hook's keys.
+		/// </summary>
+		public bool InUse
+		{
+			get { return KeyDown != null; }
+		}
+
 		protected override void OnPreFilterMessage(PreFilterMessageEventArgs e)
 		{
 			base.OnPreFilterMessage(e);

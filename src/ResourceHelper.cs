@@ -38,11 +38,12 @@ namespace WindowStyles
         /// <returns>Icon instance</returns>
         public static System.Drawing.Icon LoadIcon(System.Type assemblyType, string iconName, System.Drawing.Size iconSize)
         {
-            // Load the icon at its original size
-            Icon i = LoadIcon(assemblyType, iconName);
-
-            // Perform a resize
-            return new System.Drawing.Icon(i, iconSize);
+            // Load the icon at its original size, disposed once the resized copy is made
+            using (Icon i = LoadIcon(assemblyType, iconName))
+            {
+                // Perform a resize
+                return new System.Drawing.Icon(i, iconSize);
+            }
         }
 
         /// <summary>

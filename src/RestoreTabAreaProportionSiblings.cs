@@ -92,10 +92,10 @@ namespace WindowStyles
 
 			// If we can find a previous tab area
 			WindowTabArea prev = FindPreviousTabArea(wb.Manager);
-			// Placement order: after the tab area of a previous sibling. Failing that, before a
-			// next sibling's tab area if it is on this board. Failing that, at the end. Proportion
-			// recalculation stays suspended across the insert.
-			if (prev != null)
+			// Placement order: after the tab area of a previous sibling if it is on this board.
+			// Failing that, before a next sibling's tab area if it is on this board. Failing that,
+			// at the end. Proportion recalculation stays suspended across the insert.
+			if ((prev != null) && (wb.TabAreas.Contains(prev)))
 				wb.TabAreas.InsertAfter(prev, m_tabArea);
 			else
 			{

@@ -182,7 +182,8 @@ namespace WindowStyles
 
 		#region IComparable
 		/// <summary>
-		/// Boards order by descending ControlIndex. Anything that is not a board compares as 0.
+		/// Boards order by descending ControlIndex. Equal indexes, and anything that is not a
+		/// board, compare as 0.
 		/// </summary>
 		int IComparable.CompareTo(object obj)
 		{
@@ -195,8 +196,10 @@ namespace WindowStyles
 
 				if (objindex > thisindex) 
 					return 1;
-				else
+				else if (objindex < thisindex)
 					return -1;
+				else
+					return 0;
 			}
 			else 
 				return 0;

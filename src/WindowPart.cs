@@ -105,10 +105,7 @@ namespace WindowStyles
 				{
 					// First remove to prevent ArgumentException if already parented
 					if (m_parentWA != null && m_parentWA != value)
-					{
-						RemovedFromParent(m_parentWA);
 						ControlHelper.Remove(m_parentWA.Controls, this);
-					}
 
 					// Start parenting process
 					value.Controls.Add(this);

@@ -107,6 +107,10 @@ namespace WindowStyles
             // is hooked exactly once when monitoring is turned back on.
             RecursiveMonitorFocus(this, false);
 
+            // Take out the control that the previous AreaControl hosted
+            if ((previous != null) && (previous.Control != null))
+                Controls.Remove(previous.Control);
+
             // Add new control to this panel
             if (current.Control != null)
 			{

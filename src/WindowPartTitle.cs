@@ -191,7 +191,7 @@ namespace WindowStyles
 				{
 					using (SolidBrush activeBrush = new SolidBrush(m_manager.ActiveColor))
 					{
-						using (SolidBrush activeText = new SolidBrush(m_manager.InactiveTextColor))
+						using (SolidBrush activeText = new SolidBrush(m_manager.ActiveTextColor))
 						{
 							using (SolidBrush inactiveBrush = new SolidBrush(m_manager.InactiveTextColor))
 							{
@@ -237,6 +237,7 @@ namespace WindowStyles
 								// text is then shown as a tooltip, and the tooltip is cleared
 								// again once the text fits.
 								e.Graphics.DrawString(Text, m_manager.CaptionFont, textBrush, rect, format);
+								format.Dispose();
 
 								// How big is the text when drawn?
 								if (e.Graphics.MeasureString(Text, m_manager.CaptionFont).Width>rect.Width)

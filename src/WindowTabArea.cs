@@ -526,7 +526,7 @@ namespace WindowStyles
 		protected virtual void AreasCleared()
 		{
 			// If we still have a parent board
-			if (ParentBoard.TabAreas.Contains(this))
+			if ((ParentBoard != null) && ParentBoard.TabAreas.Contains(this))
 			{
                 // Remove ourself from the board
                 ParentBoard.TabAreas.Remove(this);

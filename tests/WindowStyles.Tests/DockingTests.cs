@@ -26,6 +26,11 @@ namespace WindowStyles.Tests
                 // The later board sits nearer the front control
                 Assert.True(b.ParentBoard.ControlIndex < a.ParentBoard.ControlIndex);
                 Assert.True(a.ParentBoard.Width > 0 && a.Height > 0 && a.Visible);
+
+                // A new AreaControl takes the place of the old one's control
+                Control old = ((WindowAreaControl)a).AreaControl.Control;
+                ((WindowAreaControl)a).AreaControl = new AreaControl("a", "a", new ListBox());
+                Assert.Null(old.Parent);
             });
         }
 
@@ -84,6 +89,28 @@ namespace WindowStyles.Tests
         }
 
         [Fact]
+        public void ShownAreaSkipsASiblingThatLeftItsBoard()
+        {
+            Ui.Run(ui =>
+            {
+                WindowArea a = ui.Show("a");
+                WindowArea b = ui.Show("b"), c = ui.Show("c"), d = ui.Show("d");
+                WindowBoard board = a.ParentBoard;
+                ui.Stack(a, b);
+                ui.Stack(a, c);
+                ui.Stack(a, d);
+
+                // c was after b; b then moves to a board of its own
+                c.HideArea();
+                b.HideArea();
+                ((IDropZoneTarget)ui.Manager).DropObject(MostZone(ui, ManagedDockStyle.Right), b);
+                c.ShowArea();
+
+                Assert.Equal(new[] { a, c, d }, board.TabAreas.Cast<WindowTabArea>().Select(wta => wta.Areas[0]).ToArray());
+            });
+        }
+
+        [Fact]
         public void FocusHighlightsTheAreaAndRaisesItsEvents()
         {
             Ui.Run(ui =>
@@ -103,6 +130,14 @@ namespace WindowStyles.Tests
 
                 Assert.Equal("a+a-b+", log);
                 Assert.Same(b, ui.Manager.LastActiveControl);
+
+                // The active title's text takes the active text colour
+                WindowPartTitle title = AllControls(b).OfType<WindowPartTitle>().Single();
+                Bitmap shot = new Bitmap(title.Width, title.Height);
+                title.DrawToBitmap(shot, new Rectangle(Point.Empty, title.Size));
+                Color text = ui.Manager.ActiveTextColor;
+                Assert.Contains(Enumerable.Range(0, title.Width - 20).SelectMany(x => Enumerable.Range(0, title.Height).Select(y => shot.GetPixel(x, y))),
+                    p => Math.Abs(p.R - text.R) + Math.Abs(p.G - text.G) + Math.Abs(p.B - text.B) < 60);
             });
         }
 

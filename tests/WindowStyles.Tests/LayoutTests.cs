@@ -96,6 +96,11 @@ namespace WindowStyles.Tests
                 wrapper.AppendChild(doc.ImportNode(node, true));
                 ui.Manager.LoadLayoutFromXmlNode(wrapper);
                 Assert.Equal(saved, Describe(ui));
+
+                // The node itself loads back too
+                ui.Manager.HideAllAreas();
+                ui.Manager.LoadLayoutFromXmlNode(node);
+                Assert.Equal(saved, Describe(ui));
             });
         }
 
