@@ -62,7 +62,7 @@ namespace WindowStyles
             if (m_dropzone.Owner != Area.ParentTabArea)
             {
                 Area.ParentTabArea.Areas.Remove(Area);
-                IDropZoneTarget target = m_dropzone.Owner as IDropZoneTarget;
+                IDropZoneTarget target = m_dropzone.Owner;
                 if (target != null)
                     target.DropObject(m_dropzone, Area);
             }

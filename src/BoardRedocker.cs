@@ -68,7 +68,7 @@ namespace WindowStyles
         {
             if ((!(m_dropzone.Owner is WindowTabArea)) || (((WindowTabArea)m_dropzone.Owner).ParentBoard != Board))
             {
-                IDropZoneTarget target = m_dropzone.Owner as IDropZoneTarget;
+                IDropZoneTarget target = m_dropzone.Owner;
                 if (target != null)
                     target.DropObject(m_dropzone, Board);
                 // Empties the dragged board after its content has been passed to the target.

@@ -1090,9 +1090,9 @@ namespace WindowStyles
                 {
                     // The MdiClient is looked up on form load, because the form only adds it when
                     // IsMdiContainer is set.
-                    if (c as MdiClient != null)
+                    if (c is MdiClient)
                     {
-                        m_mdiClient = (c as MdiClient);
+                        m_mdiClient = (MdiClient)c;
                         return;
                     }
                 }

@@ -107,8 +107,7 @@ namespace WindowStyles
                     if (bitmap.GetPixel(j, i) != colorTransparent)
                     {
                         int startX = j;
-                        int endX = j;
-                        endX = startX;
+                        int endX = startX;
                         // Stops on the first transparent pixel or at the right edge, so the run
                         // ends at endX - 1.
                         for (; endX < bitmap.Width; endX++)

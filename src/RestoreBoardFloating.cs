@@ -57,7 +57,7 @@ namespace WindowStyles
       if (_child is RestoreTabAreaProportionSiblingsSelected)
       {
         RestoreTabAreaProportionSiblingsSelected childRestore =
-          _child as RestoreTabAreaProportionSiblingsSelected;
+          (RestoreTabAreaProportionSiblingsSelected)_child;
 
         // Is our WUID known to the manager?
         WindowBoard existingBoard = (WindowBoard)dm.GetWindowFromWUID(m_wuid);

@@ -68,9 +68,8 @@ namespace WindowStyles
       if (xmlIn.Name != "Style")
         throw new ArgumentException("Node 'Style' expected but not found");
 
-      string val = xmlIn.GetAttribute(0);
       // Matches the enum name written by ToString; an unknown name throws.
-      m_style = (ManagedDockStyle)Enum.Parse(typeof(ManagedDockStyle), val);
+      m_style = (ManagedDockStyle)Enum.Parse(typeof(ManagedDockStyle), xmlIn.GetAttribute(0));
     }
 
     protected ManagedDockStyle m_style;

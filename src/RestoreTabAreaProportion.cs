@@ -29,7 +29,7 @@ namespace WindowStyles
 
 		protected double PercentToDouble(int percent)
 		{
-			return ((double)percent)/100.0;
+			return percent/100.0;
 		}
 
 		/// <summary>
@@ -73,9 +73,8 @@ namespace WindowStyles
 			if (xmlIn.Name != "Proportion")
 				throw new ArgumentException("Node 'Proportion' expected but not found");
 			
-			string prop = xmlIn.GetAttribute(0);
 			// A value that is not an integer makes int.Parse throw, which stops the load.
-			m_proportion = PercentToDouble(int.Parse(prop));
+			m_proportion = PercentToDouble(int.Parse(xmlIn.GetAttribute(0)));
 		}
 	}
 }

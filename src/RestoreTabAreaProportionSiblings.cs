@@ -244,9 +244,8 @@ namespace WindowStyles
 			if (xmlIn.Name != "Previous")
 				throw new ArgumentException("Node 'Previous' expected but not found");
 			
-			string prev = xmlIn.GetAttribute(0);
 			// Split always returns at least one element.
-			m_prev = prev.Split('|');
+			m_prev = xmlIn.GetAttribute(0).Split('|');
 
 			// Get the next
 			if (!xmlIn.Read())
@@ -254,8 +253,7 @@ namespace WindowStyles
 			if (xmlIn.Name != "Next")
 				throw new ArgumentException("Node 'Next' expected but not found");
 			
-			string nex = xmlIn.GetAttribute(0);
-			m_next = nex.Split('|');
+			m_next = xmlIn.GetAttribute(0).Split('|');
 		}
 	}
 }

@@ -87,7 +87,7 @@ namespace WindowStyles
             if (m_dropzone.Owner != TabArea)
             {
                 RemoveTabAreaFromBoard();
-                IDropZoneTarget target = m_dropzone.Owner as IDropZoneTarget;
+                IDropZoneTarget target = m_dropzone.Owner;
                 if (target != null)
                     target.DropObject(m_dropzone, TabArea);
             }

@@ -25,7 +25,7 @@ namespace WindowStyles
 			InitializeComponent();
 
 			// By default no external control for this content
-			this.AreaControl = new AreaControl("<unassigned>", (Control)null);
+			this.AreaControl = new AreaControl("<unassigned>", null);
 		}
 
 		#endregion
