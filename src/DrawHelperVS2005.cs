@@ -88,17 +88,17 @@ namespace WindowStyles
                         // call.
                         if (m_toolOwnerN is WidgetDropZone)
                         {
-                            WidgetDropZone owner2 = (WidgetDropZone)m_toolOwnerN;
+                            WidgetDropZone widget = (WidgetDropZone)m_toolOwnerN;
                             m_toolDSN.InactiveHotSpots.Clear();
-                            if (owner2.Center == null)
+                            if (widget.Center == null)
                                 m_toolDSN.InactiveHotSpots.Add(DockStyle.Fill);
-                            if (owner2.Left == null)
+                            if (widget.Left == null)
                                 m_toolDSN.InactiveHotSpots.Add(DockStyle.Left);
-                            if (owner2.Top == null)
+                            if (widget.Top == null)
                                 m_toolDSN.InactiveHotSpots.Add(DockStyle.Top);
-                            if (owner2.Right == null)
+                            if (widget.Right == null)
                                 m_toolDSN.InactiveHotSpots.Add(DockStyle.Right);
-                            if (owner2.Bottom == null)
+                            if (widget.Bottom == null)
                                 m_toolDSN.InactiveHotSpots.Add(DockStyle.Bottom);
                         }
                     }

@@ -39,7 +39,7 @@ namespace WindowStyles
             Owner = m_manager.ParentForm;
             InitializeComponent();
             m_windowBoard.Dock = DockStyle.Fill;
-            m_windowBoard.Removed += new EventHandler(windowBoard1_Removed);
+            m_windowBoard.Removed += new EventHandler(m_windowBoard_Removed);
             Controls.Add(m_windowBoard);
 
             m_redocker = new BoardRedocker(m_manager, m_windowBoard, this);
@@ -69,23 +69,23 @@ namespace WindowStyles
             get { return m_windowBoard; }
         }
 
-        #region windowBoard1_Removed
+        #region m_windowBoard_Removed
         /// <summary>
         /// Set while Closing runs. If CloseBoard raises Removed, this flag stops the handler from
         /// calling Close again.
         /// </summary>
-        private bool m_FloatingBoardClosing = false;
-        private void windowBoard1_Removed(object sender, EventArgs e)
+        private bool m_closing = false;
+        private void m_windowBoard_Removed(object sender, EventArgs e)
         {
             Owner.Activate();
-            if (!m_FloatingBoardClosing)
+            if (!m_closing)
                 Close();
         }
         #endregion
 
         private void FloatingBoard_Closing(object sender, CancelEventArgs e)
         {
-            m_FloatingBoardClosing = true;
+            m_closing = true;
             try
             {
                 m_windowBoard.CloseBoard();
@@ -93,7 +93,7 @@ namespace WindowStyles
             finally
             {
                 // Reset in finally so that an exception in CloseBoard does not leave the flag set.
-                m_FloatingBoardClosing = false;
+                m_closing = false;
             }
         }
 
@@ -176,9 +176,9 @@ namespace WindowStyles
                         p.y = (short)(((uint)m.LParam & 0xFFFF0000) >> 16);
                         // The press comes in screen coordinates and the moves in client ones,
                         // so the press is passed on in client coordinates too.
-                        Point p1 = this.PointToClient(new Point(p.x, p.y));
+                        Point client = this.PointToClient(new Point(p.x, p.y));
 
-                        m_redocker.OnMouseDown(new MouseEventArgs(MouseButtons.Left, 0, p1.X, p1.Y, 0));
+                        m_redocker.OnMouseDown(new MouseEventArgs(MouseButtons.Left, 0, client.X, client.Y, 0));
                         return;
                     }
                 }
@@ -213,12 +213,12 @@ namespace WindowStyles
             {
                 return;
             }
-            else if (((m.Msg == WM_NCRBUTTONDOWN)) && (!_intercept))
+            else if ((m.Msg == WM_NCRBUTTONDOWN) && (!_intercept))
             {
-                Win32.POINT pp;
-                pp.x = (short)((uint)m.LParam & 0xFFFF);
-                pp.y = (short)(((uint)m.LParam & 0xFFFF0000) >> 16);
-                OnContext(new Point(pp.x, pp.y));
+                Win32.POINT p;
+                p.x = (short)((uint)m.LParam & 0xFFFF);
+                p.y = (short)(((uint)m.LParam & 0xFFFF0000) >> 16);
+                OnContext(new Point(p.x, p.y));
                 return;
             }
             #endregion

@@ -44,24 +44,24 @@ namespace WindowStyles
         {
             // A proportion child may land in a board that already exists with the same dock style.
             // In that case no new board is inserted.
-            if ((_child is RestoreTabAreaProportionSiblingsSelected) == true)
+            if (_child is RestoreTabAreaProportionSiblingsSelected)
             {
-                RestoreTabAreaProportionSiblingsSelected RestoreChild = _child as RestoreTabAreaProportionSiblingsSelected; ;
+                RestoreTabAreaProportionSiblingsSelected childRestore = (RestoreTabAreaProportionSiblingsSelected)_child;
 
-                WindowBoard ExistingBoard = (WindowBoard)dm.GetWindowFromWUID(m_wuid);
-                if (ExistingBoard == null)
+                WindowBoard existingBoard = (WindowBoard)dm.GetWindowFromWUID(m_wuid);
+                if (existingBoard == null)
                 {
-                    ExistingBoard = RestoreChild.FindBoard(dm);
+                    existingBoard = childRestore.FindBoard(dm);
                 }
 
-                if (ExistingBoard != null && m_style == ExistingBoard.ManagedDockStyle)
+                if (existingBoard != null && m_style == existingBoard.ManagedDockStyle)
                 {
-                    m_board = ExistingBoard;
+                    m_board = existingBoard;
                     
                     // Proportions are rebuilt once after the whole child restore, not on each
                     // change in between.
                     m_board.SuspendRecreateAreaProportion();
-                    RestoreChild.PerformRestore(m_board);
+                    childRestore.PerformRestore(m_board);
                     m_board.ResumeRecreateAreaProportion();
                     m_board.ApplyAreasProportion();
                     
@@ -161,8 +161,7 @@ namespace WindowStyles
             }
             // Reads the attribute by position, so Value must be the first attribute on the
             // element.
-            String tempstr = xmlIn.GetAttribute(0);
-            m_prev = tempstr.Split('|');
+            m_prev = xmlIn.GetAttribute(0).Split('|');
             if (!xmlIn.Read())
             {
                 throw new ArgumentException("Could not read in next expected node");
@@ -171,8 +170,7 @@ namespace WindowStyles
             {
                 throw new ArgumentException("Node 'Next' expected but not found");
             }
-            tempstr = xmlIn.GetAttribute(0);
-            m_next = tempstr.Split('|');
+            m_next = xmlIn.GetAttribute(0).Split('|');
         }
     }
 }

@@ -558,21 +558,21 @@ namespace WindowStyles
       // Create all the various restore objects...
       m_restore = new RestoreArea(this);
       
-      // Standalone restore starts with a restore to a Fill board with no tabs
+      // Standalone restore starts with a restore to a Left board with no tabs
       m_standalonerestore = new RestoreBoardMDSSiblings();
-      RestoreTabAreaProportionSiblingsSelected childRestore1 = new RestoreTabAreaProportionSiblingsSelected();
-      childRestore1.Child = new RestoreAreaSiblings(new string[0],
+      RestoreTabAreaProportionSiblingsSelected standaloneChild = new RestoreTabAreaProportionSiblingsSelected();
+      standaloneChild.Child = new RestoreAreaSiblings(new string[0],
+                                                      new string[0],
+                                                      this);
+      m_standalonerestore.Child = standaloneChild;
+
+      // Floating restore starts with a new floating board with no tabs
+      m_floatingrestore = new RestoreBoardFloating();
+      RestoreTabAreaProportionSiblingsSelected floatingChild = new RestoreTabAreaProportionSiblingsSelected();
+      floatingChild.Child = new RestoreAreaSiblings(new string[0],
                                                     new string[0],
                                                     this);
-      m_standalonerestore.Child = childRestore1;
-
-      // Floating restore starts with world floating board with no tabs
-      m_floatingrestore = new RestoreBoardFloating();
-      RestoreTabAreaProportionSiblingsSelected childRestore = new RestoreTabAreaProportionSiblingsSelected();
-      childRestore.Child = new RestoreAreaSiblings(new string[0],
-                                                   new string[0],
-                                                   this);
-      m_floatingrestore.Child = childRestore;
+      m_floatingrestore.Child = floatingChild;
 
       // Setup a default for the starting state of an area as standalone
       m_defaultrestore = m_standalonerestore;

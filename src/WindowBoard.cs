@@ -391,7 +391,7 @@ namespace WindowStyles
 				{
 					// Each area gets an equal share. With 4 areas each gets 0.25. With no areas
 					// the loop does nothing.
-					tabArea.AreaProportion = 1.0/(double)countTotal;
+					tabArea.AreaProportion = 1.0/countTotal;
 				}
 
 				this.ResumeLayout(true);
@@ -1118,9 +1118,9 @@ namespace WindowStyles
 					{
 						// Past the last area, focus moves to the next board's first area, wrapping
 						// to board 0.
-						int main = Manager.Boards.IndexOf(this) + 1;
-						if (main < Manager.Boards.Count)
-							Manager.Boards[main].TabAreas[0].SelectedArea.ActivateArea();
+						int boardIndex = Manager.Boards.IndexOf(this) + 1;
+						if (boardIndex < Manager.Boards.Count)
+							Manager.Boards[boardIndex].TabAreas[0].SelectedArea.ActivateArea();
 						else
 							Manager.Boards[0].TabAreas[0].SelectedArea.ActivateArea();
 					}
@@ -1136,14 +1136,14 @@ namespace WindowStyles
 					{
 						// Before the first area, focus moves to the previous board's last area,
 						// wrapping to the last board.
-						int main = Manager.Boards.IndexOf(this) - 1;
-						if (main >= 0)
-							Manager.Boards[main].TabAreas[Manager.Boards[main].TabAreas.Count-1].SelectedArea.ActivateArea();
+						int boardIndex = Manager.Boards.IndexOf(this) - 1;
+						if (boardIndex >= 0)
+							Manager.Boards[boardIndex].TabAreas[Manager.Boards[boardIndex].TabAreas.Count-1].SelectedArea.ActivateArea();
 						else
 						{
 							int last = Manager.Boards.Count - 1;
-							int index2 = Manager.Boards[last].TabAreas.Count - 1;
-							Manager.Boards[last].TabAreas[index2].SelectedArea.ActivateArea();
+							int lastTabArea = Manager.Boards[last].TabAreas.Count - 1;
+							Manager.Boards[last].TabAreas[lastTabArea].SelectedArea.ActivateArea();
 						}
 					}
 					e.Handled = true;

@@ -357,7 +357,7 @@ namespace WindowStyles
             if (ParentBoard != null)
             {
                 // Get restore object giving us our details
-                restore = ParentBoard.RecordRestore(RecordRestore((Restore)null));
+                restore = ParentBoard.RecordRestore(RecordRestore(null));
 
                 // Remember as the default restore object?
 				if (persist)
@@ -811,10 +811,10 @@ namespace WindowStyles
 
 		void IDropZoneTarget.DropObject(DropZone dz, Window wnd)
 		{
-			WindowArea areaAwnd = wnd as WindowArea;
+			WindowArea droppedArea = wnd as WindowArea;
 
-			if (areaAwnd != null)
-				Areas.Add(areaAwnd);			
+			if (droppedArea != null)
+				Areas.Add(droppedArea);			
 			else if (wnd is WindowTabArea)
 			{
 				foreach(WindowArea newArea in ((WindowTabArea)wnd).Areas)
@@ -917,12 +917,12 @@ namespace WindowStyles
 			// because the keyboard hook is shared by every tab area.
 			if (!e.Alt && e.Control && !e.Shift && this.ContainsFocus)
 			{
-				if (e.KeyCode == Keys.Prior)
+				if (e.KeyCode == Keys.PageUp)
 				{
 					tabControl.SelectPreviousTabItem();
 					e.Handled = true;
 				}
-				else if (e.KeyCode == Keys.Next)
+				else if (e.KeyCode == Keys.PageDown)
 				{
 					tabControl.SelectNextTabItem();
 					e.Handled = true;
