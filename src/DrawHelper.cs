@@ -9,14 +9,14 @@ namespace WindowStyles
 
     public abstract class DrawHelper : MarshalByRefObject
     {
-        static DrawHelper m_Instance;
+        static DrawHelper m_instance;
 
         /// <summary>
         /// Every caller of Instance shares this one VS2005-style helper.
         /// </summary>
         static DrawHelper()
         {
-            m_Instance = new DrawHelperVS2005();
+            m_instance = new DrawHelperVS2005();
         }
 
         public override object InitializeLifetimeService()
@@ -27,7 +27,7 @@ namespace WindowStyles
 
         public static DrawHelper Instance
         {
-            get { return m_Instance; }
+            get { return m_instance; }
         }
 
         public void DrawRect(Rectangle newRect)

@@ -381,7 +381,7 @@ namespace WindowStyles
 
 		protected virtual void RecreateAreasProportion()
 		{
-			if (m_suspendproportion == false)
+			if (!m_suspendproportion)
 			{
 				this.SuspendLayout();
 
